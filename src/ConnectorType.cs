@@ -1,0 +1,5 @@
+public enum ConnectorType
+{
+    Input,
+    Output
+}

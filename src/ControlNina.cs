@@ -1,0 +1,6 @@
+using UnityEngine;
+
+// NinaStates lo habilita cuando Nina se levanta
+public class ControlNina : MonoBehaviour
+{
+}
