@@ -156,7 +156,7 @@ public class ConnectingControl : MonoBehaviour
     private void LineController()
     {
         Vector2 mousePos = mainCamera.ScreenToWorldPoint(Input.mousePosition);
-        Vector2[] points = Moves.Parabolic(outputConnector.transform.position, mousePos, parabolicConnectors, parabolicAngle);
+        Vector2[] points = Moves.Parabolic((Vector2)outputConnector.transform.position, mousePos, parabolicConnectors, parabolicAngle);
         line.positionCount = parabolicConnectors;
 
         for (int i = 0; i < points.Length; i++)
