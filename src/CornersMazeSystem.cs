@@ -9,7 +9,7 @@ public class CornersMazeSystem : MonoBehaviour
     // Start is called before the first frame update
     private void Start()
     {
-
+        ConnectCornerts();
     }
 
     public Corner CheckDirection(MazeDirection direction)
