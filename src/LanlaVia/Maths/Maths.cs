@@ -579,7 +579,7 @@ namespace LanlaVia.Maths
             Vector3 relativeVelocity = velocityB - velocityA;
 
             float speed = relativeVelocity.magnitude;
-            return Vector3.Dot(relativePosition, relativeVelocity) / Mathf.Pow(speed, 2);
+            return -Vector3.Dot(relativePosition, relativeVelocity) / Mathf.Pow(speed, 2);
         }
 
         public static float GetTimeToArrival(Vector3 currentPosition, Vector3 targetPosition, Vector3 velocity)

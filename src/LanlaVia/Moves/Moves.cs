@@ -842,7 +842,6 @@ namespace LanlaVia.Moves
             Vector3 position = transform.position - point;
             position = Quaternion.AngleAxis(angle, axis) * position;
             transform.position = point + position;
-            transform.RotateAround(point, axis, angle);
         }
 
         #endregion
