@@ -23,8 +23,8 @@ public static class Program
         int hour = int.Parse(time[0]), minute = int.Parse(time[1]);
 
         Image bar = Host.Get<Image>(clock, "progressBar");
-        Drag(Host.Get<Transform>(clock, "hours"), hour * 30 + minute / 2, bar);
-        Drag(Host.Get<Transform>(clock, "minutes"), minute * 6, bar);
+        Drag(Host.Get<Transform>(clock, "hours"), hour * 30 + minute / 2, 1.5f, bar);
+        Drag(Host.Get<Transform>(clock, "minutes"), minute * 6, 2.5f, bar);
         for (float t = 0; t < 1.5f; t += Step) Host.Frame(Step);
 
         int panel = Array.FindIndex(panels, p => p.activeSelf);
@@ -33,15 +33,15 @@ public static class Program
         return panel == 2 && inTrain ? 0 : 1;
     }
 
-    // Presses the hand at its tip and drags it round, a few degrees a frame, to the guest hand's angle.
-    static void Drag(Transform hand, float targetAngle, Image bar)
+    // Presses the hand near its tip and drags it round, a few degrees a frame, to the guest hand's angle.
+    static void Drag(Transform hand, float targetAngle, float radius, Image bar)
     {
         float angle = Mathf.Atan2(hand.up.y, hand.up.x) * Mathf.Rad2Deg;
         float delta = (90 + targetAngle - angle + 540) % 360 - 180;
         for (int frame = 0; frame <= 60; frame++)
         {
             float a = (angle + delta * frame / 60) * Mathf.Deg2Rad;
-            Input.mousePosition = new Vector3(Mathf.Cos(a), Mathf.Sin(a), 0) * 1.5f;
+            Input.mousePosition = new Vector3(Mathf.Cos(a), Mathf.Sin(a)) * radius;
             Input.SetMouseButton(0, true);
             Host.Frame(Step);
             if (frame % 20 == 0) Console.WriteLine($"  dragging the {hand.gameObject.name} hand, progress {bar.fillAmount:F2}");
@@ -73,7 +73,7 @@ public static class Program
             ("generalVolume", new float[2]), ("generalMaxVol", new[] { 1f, 0.8f }), ("generalMinVol", new[] { 0.2f, 0.1f }));
     }
 
-    // The station clock: two hands that the player turns, two guest hands that show the time, the text and the bar.
+    // The station clock: two hands that the player turns (the minute hand is the longer), two guest hands that show the time, the text and the bar.
     public static ClockControl Clock(GameObject panel, GamesManager manager)
     {
         GameObject clock = Make("Clock", panel.transform);
@@ -84,12 +84,12 @@ public static class Program
             ("hoursGuest", Make("hoursGuest", clock.transform).transform), ("minutesGuest", Make("minutesGuest", clock.transform).transform),
             ("nextTrainUGUI", Add<TextMeshProUGUI>(clock)), ("progressBar", Add<Image>(Make("Bar", clock.transform))),
             ("manager", manager), ("mainCamera", Camera.main));
-        foreach (GameObject hand in new[] { hours, minutes })
+        foreach (var (hand, length) in new[] { (hours, 2f), (minutes, 3f) })
         {
             Add<ClockSystem>(hand, ("clockControl", control));
             BoxCollider2D box = Add<BoxCollider2D>(hand);
-            box.size = new Vector2(0.4f, 2);
-            box.offset = new Vector2(0, 1);
+            box.size = new Vector2(0.4f, length);
+            box.offset = new Vector2(0, length / 2);
         }
         return control;
     }

@@ -24,6 +24,15 @@ namespace UnityEngine
             return ((Vector2)center - half, (Vector2)center + half);
         }
 
+        // Whether the point is inside the turned box itself.
+        internal bool Contains(Vector2 point)
+        {
+            Vector3 local = Quaternion.Inverse(transform.rotation) * ((Vector3)point - transform.TransformPoint(offset));
+            Vector3 half = transform.TransformPoint(size / 2 + offset) - transform.TransformPoint(offset);
+            half = Quaternion.Inverse(transform.rotation) * half;
+            return Mathf.Abs(local.x) <= Mathf.Abs(half.x) && Mathf.Abs(local.y) <= Mathf.Abs(half.y);
+        }
+
         internal bool Overlaps(BoxCollider2D other)
         {
             var (a, b) = (Bounds(), other.Bounds());
@@ -49,7 +58,7 @@ namespace UnityEngine
 
         // Only the point query that the game makes: with Vector2.zero, the collider under the origin.
         public static RaycastHit2D Raycast(Vector2 origin, Vector2 direction) =>
-            new RaycastHit2D { collider = Colliders().FirstOrDefault(c => c.ClosestPoint(origin) == origin) };
+            new RaycastHit2D { collider = Colliders().FirstOrDefault(c => c.Contains(origin)) };
 
         public static Collider2D[] OverlapCircleAll(Vector2 point, float radius) =>
             Colliders().Where(c => Vector2.Distance(c.ClosestPoint(point), point) <= radius).ToArray<Collider2D>();
