@@ -751,14 +751,14 @@ namespace LanlaVia.Maths
 
             foreach (var operation in operations)
             {
-                if (operation.operand1.HasValue)
-                {
-                    output.Add(operation.operand1.Value);
-                }
-
                 while (stack.Count > 0 && precedence.ContainsKey(operation.sign) && precedence[operation.sign] <= precedence[stack.Peek()])
                 {
                     output.Add(stack.Pop());
+                }
+
+                if (operation.operand1.HasValue)
+                {
+                    output.Add(operation.operand1.Value);
                 }
 
                 stack.Push(operation.sign);
