@@ -91,6 +91,7 @@ public class MinigameTests : SceneTest
         {
             for (int i = 0; i < 100 && GameObject.Find(name) == null; i++) Host.Frame(Step);
             GameObject bubble = GameObject.Find(name);
+            bubble.transform.position = new Vector3(20, 0);
             Click(bubble.transform.position);
             Assert.True(bubble == null);
         }
