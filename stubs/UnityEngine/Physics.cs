@@ -64,11 +64,13 @@ namespace UnityEngine
             Colliders().Where(c => Vector2.Distance(c.ClosestPoint(point), point) <= radius).ToArray<Collider2D>();
     }
 
-    public class Collider : Component
+    public abstract class Collider : Component
     {
+        internal abstract (Vector3 min, Vector3 max) Bounds();
+
         public Vector3 ClosestPoint(Vector3 position)
         {
-            var (min, max) = ((BoxCollider)this).Bounds();
+            var (min, max) = Bounds();
             return new Vector3(Mathf.Clamp(position.x, min.x, max.x), Mathf.Clamp(position.y, min.y, max.y), Mathf.Clamp(position.z, min.z, max.z));
         }
     }
@@ -78,7 +80,7 @@ namespace UnityEngine
         public Vector3 center { get; set; }
         public Vector3 size { get; set; } = Vector3.one;
 
-        internal (Vector3 min, Vector3 max) Bounds()
+        internal override (Vector3 min, Vector3 max) Bounds()
         {
             Vector3 c = transform.TransformPoint(center);
             Vector3 half = transform.TransformPoint(center + size / 2) - c;
@@ -112,7 +114,6 @@ namespace UnityEngine
     {
         public Collider collider { get; internal set; }
         public Transform transform => collider != null ? collider.transform : null;
-        public Vector3 point { get; internal set; }
         public float distance { get; internal set; }
     }
 
@@ -135,7 +136,7 @@ namespace UnityEngine
             {
                 float? t = c.Entry(origin, dir);
                 if (t <= maxDistance && (hitInfo.collider == null || t < hitInfo.distance))
-                    hitInfo = new RaycastHit { collider = c, distance = t.Value, point = origin + dir * t.Value };
+                    hitInfo = new RaycastHit { collider = c, distance = t.Value };
             }
             return hitInfo.collider != null;
         }
