@@ -38,9 +38,9 @@ namespace UnityEngine
             Triggers();
 
             List<MonoBehaviour> behaviours = Active<MonoBehaviour>().ToList();
-            foreach (MonoBehaviour b in behaviours.Where(b => !b.started))
+            foreach (MonoBehaviour b in behaviours.Where(x => !x.started))
                 if (Runs(b)) { b.started = true; Send(b, "Start"); }
-            foreach (MonoBehaviour b in behaviours.Where(b => b.started))
+            foreach (MonoBehaviour b in behaviours.Where(x => x.started))
                 if (Runs(b)) Send(b, "Update");
 
             foreach (Invocation i in invokes.ToList())
