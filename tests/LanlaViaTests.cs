@@ -53,6 +53,12 @@ public class LanlaViaTests : SceneTest
         Assert.Same(b, Maths.GetPercentItem(items, 31, true));
         int picksOfA = Enumerable.Range(0, 2000).Count(_ => Maths.GetPercentItem(items) == a);
         Assert.InRange(picksOfA, 450, 800);
+        Sprite c = new Sprite { name = "c" }, never = new Sprite { name = "never" };
+        var weighted = new List<PercentElement> { new PercentElement { percent = 0, item = never }, new PercentElement { percent = 1, item = a },
+            new PercentElement { percent = 1, item = b }, new PercentElement { percent = 2, item = c } };
+        var picks = Enumerable.Range(0, 4000).Select(_ => Maths.GetPercentItem(weighted)).ToList();
+        Assert.DoesNotContain(never, picks);
+        Assert.InRange(picks.Count(p => p == c), 1800, 2200);
     }
 
     [Fact]

@@ -70,7 +70,7 @@ namespace LanlaVia.Maths
             int randomValue = percent;
             if (percent == -1)
             {
-                randomValue = UnityEngine.Random.Range(0, totalWeight);
+                randomValue = UnityEngine.Random.Range(1, totalWeight + 1);
             }
 
             int randomValue1 = randomValue;
