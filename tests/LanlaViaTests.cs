@@ -152,6 +152,9 @@ public class LanlaViaTests : SceneTest
             Assert.Equal(i != 0, Maths.IsInDirection(observer, sides[i], side, true));
             Assert.False(Maths.IsInDirection(observer, opposite, side, true));
         }
+        Transform facingBack = At(0, 0, 0);
+        facingBack.rotation = Quaternion.Euler(0, 180, 0);
+        Assert.True(Maths.IsAbove(facingBack, sides[4]) && Maths.IsBelow(facingBack, sides[5]));
     }
 
     [Fact]

@@ -550,7 +550,7 @@ namespace LanlaVia.Maths
             }
 
             Vector3 directionToTarget = (target.position - observer.position).normalized;
-            return Vector3.Cross(observer.forward, directionToTarget).x < 0 && IsWithinRange(observer, target, maxDistance);
+            return Vector3.Dot(observer.up, directionToTarget) > 0 && IsWithinRange(observer, target, maxDistance);
         }
 
         /// <summary>
@@ -567,7 +567,7 @@ namespace LanlaVia.Maths
             }
 
             Vector3 directionToTarget = (target.position - observer.position).normalized;
-            return Vector3.Cross(observer.forward, directionToTarget).x > 0 && IsWithinRange(observer, target, maxDistance);
+            return Vector3.Dot(observer.up, directionToTarget) < 0 && IsWithinRange(observer, target, maxDistance);
         }
 
         #endregion
