@@ -201,6 +201,10 @@ public class LanlaViaTests : SceneTest
         Assert.Equal("2 + (3 x 4)", Maths.BuildExpressionString(addThenTimes));
         Assert.Equal("2 x 3 + 4", Maths.BuildExpressionString(timesThenAdd));
         Assert.Equal("_ + _", Maths.BuildExpressionString(new List<Operation> { new Operation(MathSign.Add) }));
+        Assert.Equal("2 x 3 + (4 x 5)", Maths.BuildExpressionString(new List<Operation> {
+            new Operation(MathSign.Multiply, 2, 3), new Operation(MathSign.Add, 4, null), new Operation(MathSign.Multiply, 5, null) }));
+        Assert.Equal("1 + (2 x (3 ^ 2))", Maths.BuildExpressionString(new List<Operation> {
+            new Operation(MathSign.Add, 1, 2), new Operation(MathSign.Multiply, 3, null), new Operation(MathSign.Power, 2, null) }));
         Assert.Equal(new object[] { 2f, 3f, 4f, MathSign.Multiply, MathSign.Add }, Maths.ToRPN(addThenTimes));
         Assert.Equal(14, Maths.EvaluateRPN(Maths.ToRPN(addThenTimes)));
         Assert.Equal(10, Maths.EvaluateRPN(Maths.ToRPN(timesThenAdd)));

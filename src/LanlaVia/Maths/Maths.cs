@@ -695,6 +695,7 @@ namespace LanlaVia.Maths
         {
             StringBuilder expression = new();
             var precedence = Maths.precedence;
+            var groups = new Stack<int>(); // precedence of the operation outside each open "("
 
             for (int i = 0; i < operations.Count; i++)
             {
@@ -707,7 +708,10 @@ namespace LanlaVia.Maths
 
                     // Check if the next operation has lower precedence and should be grouped
                     if (operations.Count > 1 && precedence[operations[i].sign] < precedence[operations[i + 1].sign])
+                    {
                         expression.Append(" " + signTranslate[operations[i].sign] + " (");
+                        groups.Push(precedence[operations[i].sign]);
+                    }
                     else
                         expression.Append(" " + signTranslate[operations[i].sign] + " ");
 
@@ -719,19 +723,24 @@ namespace LanlaVia.Maths
                 else
                 {
                     expression.Append(" " + signTranslate[operations[i].sign] + " ");
+
+                    // Check if the next operation has lower precedence and should be grouped
+                    if (i < operations.Count - 1 && precedence[operations[i].sign] < precedence[operations[i + 1].sign])
+                    {
+                        expression.Append("(");
+                        groups.Push(precedence[operations[i].sign]);
+                    }
+
                     if (operations[i].operand1.HasValue)
                         expression.Append(operations[i].operand1.Value);
                     else
                         expression.Append("_");
 
-                    // Check if the next operation has lower precedence and should be grouped
-                    if (i < operations.Count - 1 && precedence[operations[i].sign] < precedence[operations[i + 1].sign])
-                    {
-                        expression.Append(" (");
-                    }
-                    else if (i > 0 && precedence[operations[i].sign] > precedence[operations[i - 1].sign])
+                    // Close each group that the next operation does not bind tighter than
+                    while (groups.Count > 0 && (i == operations.Count - 1 || precedence[operations[i + 1].sign] <= groups.Peek()))
                     {
                         expression.Append(")");
+                        groups.Pop();
                     }
                 }
             }
