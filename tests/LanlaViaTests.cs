@@ -286,12 +286,13 @@ public class LanlaViaTests : SceneTest
             }
             foreach (RotationType type in Enum.GetValues<RotationType>())
             {
-                Transform observer = At(0, 0, 0), aim = At(5, 0, 0);
+                bool flat = mode == GraphicsMode.TwoD;
+                Transform observer = At(0, 0, 0), aim = flat ? At(3, -3, 0) : At(5, 0, 0);
                 int turned = 0;
-                for (int frames = 0; frames < 200; frames++) Moves.RotateTo(observer, mode == GraphicsMode.TwoD ? target : aim, 20, mode, type, () => turned++);
-                if (mode == GraphicsMode.TwoD) Near(Vector3.up, observer.right);
-                else Assert.True(turned > 0 && Moves.RotateTo(observer, aim, 20, mode, type), type.ToString());
-                if (mode == GraphicsMode.ThreeD) Near(Vector3.right, observer.forward);
+                Assert.False(Moves.RotateTo(observer, aim, 20, mode, type, () => turned++), $"{mode} {type}");
+                for (int frames = 0; frames < 200; frames++) Moves.RotateTo(observer, aim, 20, mode, type, () => turned++);
+                Assert.True(turned > 0 && Moves.RotateTo(observer, aim, 20, mode, type), $"{mode} {type}");
+                Near(flat ? new Vector3(1, -1).normalized : Vector3.right, flat ? observer.right : observer.forward);
             }
         }
     }

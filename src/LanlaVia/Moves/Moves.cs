@@ -363,7 +363,8 @@ namespace LanlaVia.Moves
                     break;
             }
 
-            bool isEquals = (Maths.Maths.AngleToTarget(observer, target, graphicsMode) < 0.1f);
+            // In 2D the observer faces the target along its right (x) axis
+            bool isEquals = ((graphicsMode == GraphicsMode.TwoD ? Vector3.Angle(observer.right, (Vector2)Maths.Maths.GetDirection(observer.position, target.position)) : Maths.Maths.AngleToTarget(observer, target, graphicsMode)) < 0.1f);
             if (isEquals && action != null) action();
 
             return isEquals;
