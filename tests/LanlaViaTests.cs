@@ -366,7 +366,7 @@ public class LanlaViaTests : SceneTest
         Run(0.5f);
         Near(Vector3.one * 2, pulsed.localScale, 0.1f);
         Assert.InRange(Vector3.Distance(shaken.position, new Vector3(1, 1)), 0.0001f, 0.5f);
-        Near(new Vector3(2, 1), bounced.position, 0.1f);
+        Near(new Vector3(2, 2), bounced.position, 0.1f);
         Assert.Equal(45, camera.fieldOfView, 0);
         Run(0.6f);
         Assert.Equal(4, done);

@@ -948,7 +948,7 @@ namespace LanlaVia.Moves
 
             while (elapsedTime < duration)
             {
-                float t = Mathf.PingPong(elapsedTime / duration, 1f);
+                float t = Mathf.PingPong(elapsedTime * 2f / duration, 1f);
                 transform.position = initialPosition + Vector3.up * Mathf.Lerp(0f, bounceHeight.y, t);
                 elapsedTime += Time.deltaTime;
                 yield return null;
