@@ -129,8 +129,10 @@ public class LanlaViaTests : SceneTest
         Assert.False(Maths.IsInRange(1, 1.001f, 0.001f));
         Transform observer = At(0, 0, 0), ahead = Solid(0, 0, 5), aside = Solid(5, 0, 5);
         LayerMask walls = 1 << 3;
-        Assert.True(Maths.IsLookingAtTarget(observer, ahead, 5) && Maths.IsLookingAtTarget(observer, ahead, 5, true));
-        Assert.False(Maths.IsLookingAtTarget(observer, aside, 5));
+        Assert.True(Maths.IsLookingAtTarget(observer, ahead, 0.9f) && Maths.IsLookingAtTarget(observer, ahead, 0.9f, true));
+        Assert.False(Maths.IsLookingAtTarget(observer, aside, 0.9f));
+        Assert.True(Maths.IsLookingAtTarget(observer, At(1, 0, 5)));
+        Assert.False(Maths.IsLookingAtTarget(observer, ahead, 0.9f, true, 3) || Maths.IsLookingAtTarget(observer, At(0, 0, 7), 0.9f, true));
         Assert.True(Maths.IsInFieldOfView(observer, aside, 100));
         Assert.False(Maths.IsInFieldOfView(observer, aside, 80));
         Assert.True(Maths.IsInView(observer, ahead, 10, 60, walls) && Maths.IsTargetVisible(observer, ahead, walls));
@@ -138,7 +140,7 @@ public class LanlaViaTests : SceneTest
 
         Solid(0, 0, 2.5f, 3);
         Assert.False(Maths.IsInView(observer, ahead, 10, 60, walls) || Maths.IsTargetVisible(observer, ahead, walls));
-        Assert.False(Maths.IsLookingAtTarget(observer, ahead, 5, true));
+        Assert.False(Maths.IsLookingAtTarget(observer, ahead, 0.9f, true));
         Assert.True(Maths.IsTargetVisible(observer, aside, walls));
 
         Transform[] sides = { ahead, Solid(0, 0, -5), Solid(-5, 0, 0), Solid(5, 0, 0), Solid(0, 5, 0), Solid(0, -5, 0) };
@@ -208,6 +210,10 @@ public class LanlaViaTests : SceneTest
         Assert.Equal(new object[] { 2f, 3f, 4f, MathSign.Multiply, MathSign.Add }, Maths.ToRPN(addThenTimes));
         Assert.Equal(14, Maths.EvaluateRPN(Maths.ToRPN(addThenTimes)));
         Assert.Equal(10, Maths.EvaluateRPN(Maths.ToRPN(timesThenAdd)));
+        var rootThenTimes = new List<Operation> { new Operation(MathSign.SquareRoot, 9, 0), new Operation(MathSign.Multiply, 2, null) };
+        Assert.Equal("9 √ 0 x 2", Maths.BuildExpressionString(rootThenTimes));
+        Assert.Equal(6, Maths.EvaluateRPN(Maths.ToRPN(rootThenTimes)));
+        Assert.Equal("1 + (2 max 3)", Maths.BuildExpressionString(new List<Operation> { new Operation(MathSign.Add, 1, 2), new Operation(MathSign.Maximum, 3, null) }));
 
         Assert.True(Maths.HasOperator(MathSign.Power) && !Maths.HasOperator(MathSign.Sine));
         for (int i = 0; i < 50; i++) Assert.InRange(Maths.GetRandomMathSign(0, 4), MathSign.Add, MathSign.Divide);

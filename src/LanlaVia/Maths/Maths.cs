@@ -377,12 +377,12 @@ namespace LanlaVia.Maths
         public static bool IsLookingAtTarget(Transform observer, Transform target, float threshold = .5f, bool useRay = false, float maxDistance = float.MaxValue)
         {
             Vector3 direction = (target.position - observer.position).normalized;
-            float dotProduct = Vector3.Angle(observer.forward, direction);
-            if (dotProduct < threshold && useRay && IsWithinRange(observer, target, maxDistance) && Physics.Linecast(observer.position, target.position, out RaycastHit hit))
+            float dotProduct = Vector3.Dot(observer.forward, direction);
+            if (dotProduct > threshold && useRay && IsWithinRange(observer, target, maxDistance) && Physics.Linecast(observer.position, target.position, out RaycastHit hit))
             {
                 return hit.transform == target;
             }
-            return dotProduct < threshold;
+            return !useRay && dotProduct > threshold;
         }
 
         public static bool IsInFieldOfView(Transform observer, Transform target, float fieldOfViewAngle)
@@ -629,6 +629,9 @@ namespace LanlaVia.Maths
             { MathSign.Power, 3 }
         };
 
+        // A function sign (sin, max, clamp...) binds tighter than any operator
+        private const int functionPrecedence = 4;
+
         public static MathSign GetRandomMathSign(int startIndex, int endIndex)
         {
             return (MathSign)UnityEngine.Random.Range(startIndex, endIndex);
@@ -694,7 +697,9 @@ namespace LanlaVia.Maths
         public static string BuildExpressionString(List<Operation> operations)
         {
             StringBuilder expression = new();
-            var precedence = Maths.precedence;
+            var precedence = new Dictionary<MathSign, int>(Maths.precedence);
+            foreach (MathSign sign in signTranslate.Keys)
+                precedence.TryAdd(sign, functionPrecedence);
             var groups = new Stack<int>(); // precedence of the operation outside each open "("
 
             for (int i = 0; i < operations.Count; i++)
@@ -760,7 +765,7 @@ namespace LanlaVia.Maths
 
             foreach (var operation in operations)
             {
-                while (stack.Count > 0 && precedence.ContainsKey(operation.sign) && precedence[operation.sign] <= precedence[stack.Peek()])
+                while (stack.Count > 0 && precedence.ContainsKey(operation.sign) && precedence[operation.sign] <= precedence.GetValueOrDefault(stack.Peek(), functionPrecedence))
                 {
                     output.Add(stack.Pop());
                 }
