@@ -15,8 +15,8 @@ public class BubblesPuzzle : MonoBehaviour
     // Área de spawn
     [SerializeField] private Transform spawnArea;
 
-    // Contador de burbujas (Static)
-    private static int bubblesCount = 0;
+    // Contador de burbujas
+    private int bubblesCount = 0;
 
     // Cronómetro para generar burbujas
     [SerializeField] private float intervalSpawn;

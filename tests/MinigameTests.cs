@@ -78,7 +78,7 @@ public class MinigameTests : SceneTest
         Box(top, 20, 1, true);
         var puzzle = Add<BubblesPuzzle>(Make("BubblePuzzle"), ("prefabBubbleMala", PuzzleBubble("BubbleBad")),
             ("prefabBubbleBuena", PuzzleBubble("BubbleGood")), ("bubblesFinish", 2), ("spawnRange", 3f),
-            ("spawnArea", Make("Spawn", null, new Vector3(0, -5)).transform), ("intervalSpawn", 0.5f), ("bubblesCount", 0));
+            ("spawnArea", Make("Spawn", null, new Vector3(0, -5)).transform), ("intervalSpawn", 0.5f));
         PlayerController player = Host.Get<PlayerController>(manager, "player");
         player.minigameTriggered = true;
 
@@ -105,6 +105,13 @@ public class MinigameTests : SceneTest
         Assert.True(puzzle.puzzleBubblesFinish);
         Assert.False(player.minigameTriggered);
         Assert.Null(GameObject.Find("BubbleBad(Clone)") ?? GameObject.Find("BubbleGood(Clone)"));
+
+        // Played again: the new puzzle counts from 0
+        puzzle.gameObject.SetActive(false);
+        var again = Add<BubblesPuzzle>(Make("BubblePuzzle"), ("prefabBubbleMala", PuzzleBubble("BubbleBad")),
+            ("prefabBubbleBuena", PuzzleBubble("BubbleGood")), ("bubblesFinish", 2), ("spawnArea", Make("Spawn").transform), ("intervalSpawn", 0.5f));
+        ClickOn("BubbleGood(Clone)");
+        Assert.False(again.puzzleBubblesFinish);
     }
 
     [Fact]
