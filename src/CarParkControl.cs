@@ -182,7 +182,7 @@ public class CarParkControl : MonoBehaviour
 
     private void CheckLimits()
     {
-        moveDirection = MoveDirection.None;
+        MoveDirection moveDirection = MoveDirection.None;
 
         // Right
         if (currentCar.transform.position.x > topRightLimit.position.x)
@@ -213,6 +213,7 @@ public class CarParkControl : MonoBehaviour
         // Salen del juego
         if (moveDirection != MoveDirection.None)
         {
+            this.moveDirection = moveDirection;
 
 
             if (exitCar != null)
