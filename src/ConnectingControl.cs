@@ -51,6 +51,7 @@ public class ConnectingControl : MonoBehaviour
         {
             maxConnectors = connectorColors.Count;
         }
+        maxProgress = maxConnectors;
 
         SelectConnectorColors();
         SpawnConnectors();

@@ -207,7 +207,7 @@ public class MinigameTests : SceneTest
         Assert.True(own.enabled && own.positionCount == 30 && own.GetPosition(29) == new Vector3(0, 3));
         Assert.Equal(outputs[0].connectorColor, own.material.color);
         Assert.NotEqual(own.material.color, outputs[1].GetComponent<LineRenderer>().material.color);
-        Assert.Equal(0.25f, Host.Get<float>(board.GetComponent<ConnectingControl>(), "progressPercent"));
+        Assert.Equal(1f / 3, Host.Get<float>(board.GetComponent<ConnectingControl>(), "progressPercent"));
 
         Drag(outputs[1], Match(outputs[1]));
         Drag(outputs[2], Match(outputs[2]));
