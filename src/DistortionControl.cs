@@ -46,6 +46,7 @@ public class DistortionControl : MonoBehaviour
         progressBar.fillAmount = 0;
         currentProgress = 0f;
         resultDistortionPercent = 0;
+        currentCountToWin = 0;
         cinematicActives = new bool[4];
         currentAlpha = 1f;
         finishGame = false;
