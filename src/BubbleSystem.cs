@@ -23,7 +23,7 @@ public class BubbleSystem : MonoBehaviour
     private void Update()
     {
         float horizontalOffset = Mathf.Sin(elapsedTime * frequency) * amplitude;
-        transform.position += new Vector3(horizontalOffset, speed * Time.deltaTime, 0);
+        transform.position += new Vector3(horizontalOffset * Time.deltaTime, speed * Time.deltaTime, 0);
         elapsedTime += Time.deltaTime;
 
         if (transform.position.y > destroyLimit)

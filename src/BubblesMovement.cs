@@ -31,7 +31,7 @@ public class BubblesMovement : MonoBehaviour
     {
         // Mueve la burbuja hacia arriba y en zigzag
         float xOffset = Mathf.Sin(elapsedTime * frequency) * amplitude;
-        transform.position += new Vector3(xOffset, speed * Time.deltaTime, 0);
+        transform.position += new Vector3(xOffset * Time.deltaTime, speed * Time.deltaTime, 0);
 
         elapsedTime += Time.deltaTime;
 
