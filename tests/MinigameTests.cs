@@ -76,9 +76,10 @@ public class MinigameTests : SceneTest
         GameObject top = Make("Top", null, new Vector3(0, 5));
         top.tag = "DestroyBubbles";
         Box(top, 20, 1, true);
-        var puzzle = Add<BubblesPuzzle>(Make("BubblePuzzle"), ("prefabBubbleMala", PuzzleBubble("BubbleBad")),
+        BubblesPuzzle Puzzle() => Add<BubblesPuzzle>(Make("BubblePuzzle"), ("prefabBubbleMala", PuzzleBubble("BubbleBad")),
             ("prefabBubbleBuena", PuzzleBubble("BubbleGood")), ("bubblesFinish", 2), ("spawnRange", 3f),
             ("spawnArea", Make("Spawn", null, new Vector3(0, -5)).transform), ("intervalSpawn", 0.5f));
+        BubblesPuzzle puzzle = Puzzle();
         PlayerController player = Host.Get<PlayerController>(manager, "player");
         player.minigameTriggered = true;
 
@@ -108,8 +109,7 @@ public class MinigameTests : SceneTest
 
         // Played again: the new puzzle counts from 0
         puzzle.gameObject.SetActive(false);
-        var again = Add<BubblesPuzzle>(Make("BubblePuzzle"), ("prefabBubbleMala", PuzzleBubble("BubbleBad")),
-            ("prefabBubbleBuena", PuzzleBubble("BubbleGood")), ("bubblesFinish", 2), ("spawnArea", Make("Spawn").transform), ("intervalSpawn", 0.5f));
+        BubblesPuzzle again = Puzzle();
         ClickOn("BubbleGood(Clone)");
         Assert.False(again.puzzleBubblesFinish);
     }
