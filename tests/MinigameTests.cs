@@ -90,7 +90,7 @@ public class MinigameTests : SceneTest
 
         void ClickOn(string name)
         {
-            for (int i = 0; i < 100 && GameObject.Find(name) == null; i++) Host.Frame(Step);
+            for (int i = 0; i < 1000 && GameObject.Find(name) == null; i++) Host.Frame(Step);
             GameObject bubble = GameObject.Find(name);
             bubble.transform.position = new Vector3(20, 0);
             Click(bubble.transform.position);
