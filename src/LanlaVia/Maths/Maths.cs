@@ -73,7 +73,7 @@ namespace LanlaVia.Maths
                 randomValue = UnityEngine.Random.Range(1, totalWeight + 1);
             }
 
-            int randomValue1 = randomValue;
+            int drawnValue = randomValue;
 
             for (int i = 0; i < elements.Count; i++)
             {
@@ -84,7 +84,7 @@ namespace LanlaVia.Maths
 
                     if (debug)
                     {
-                        UnityEngine.Debug.Log($"Percent: {randomValue1} - Item: {selectedItem.name}");
+                        UnityEngine.Debug.Log($"Percent: {drawnValue} - Item: {selectedItem.name}");
                     }
                     break;
                 }
@@ -155,8 +155,8 @@ namespace LanlaVia.Maths
             switch (vector)
             {
                 case VectorDirection.Vector2:
-                    Vector2 from2D = (Vector2)from.position;
-                    Vector2 to2D = (Vector2)to.position;
+                    Vector2 from2D = from.position;
+                    Vector2 to2D = to.position;
                     return (T)(object)GetDirection(from2D, to2D);
                 case VectorDirection.Vector3:
                     return (T)(object)GetDirection(from.position, to.position);
@@ -203,13 +203,10 @@ namespace LanlaVia.Maths
             switch (graphicsMode)
             {
                 case GraphicsMode.TwoD:
-                    Vector2 directions2D = GetDirection((Vector2)observer.position, (Vector2)target);
-                    Vector2 normaledDirection2D = directions2D.normalized;
-                    return Mathf.Atan2(normaledDirection2D.y, normaledDirection2D.x) * Mathf.Rad2Deg;
+                    Vector2 direction2D = GetDirection((Vector2)observer.position, (Vector2)target);
+                    return Mathf.Atan2(direction2D.y, direction2D.x) * Mathf.Rad2Deg;
                 case GraphicsMode.ThreeD:
-                    Vector3 direction = target - observer.position;
-                    Vector3 normaledDirection = direction.normalized;
-                    return Vector3.Angle(observer.forward, normaledDirection);
+                    return Vector3.Angle(observer.forward, GetDirection(observer.position, target));
             }
 
             return null;
@@ -585,10 +582,8 @@ namespace LanlaVia.Maths
         public static float GetTimeToArrival(Vector3 currentPosition, Vector3 targetPosition, Vector3 velocity)
         {
             float distance = (targetPosition - currentPosition).magnitude;
-            {
-                float speed = velocity.magnitude;
-                return distance / speed;
-            }
+            float speed = velocity.magnitude;
+            return distance / speed;
         }
 
         #endregion
@@ -797,17 +792,17 @@ namespace LanlaVia.Maths
 
             foreach (var element in rpn)
             {
-                if (element is float)
+                if (element is float value)
                 {
-                    stack.Push((float)element);
+                    stack.Push(value);
                 }
                 else if (element is MathSign sign)
                 {
                     var b = stack.Pop();
-                    var x = CalculateOperation(stack.Pop(), b, sign);
-                    if (x != null)
+                    var result = CalculateOperation(stack.Pop(), b, sign);
+                    if (result != null)
                     {
-                        stack.Push(x.Value);
+                        stack.Push(result.Value);
                     }
                 }
             }
