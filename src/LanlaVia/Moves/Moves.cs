@@ -318,7 +318,7 @@ namespace LanlaVia.Moves
             switch (graphicsMode)
             {
                 case GraphicsMode.TwoD:
-                    Vector2 direction2D = (Vector2)Maths.Maths.GetDirection(observer.position, target.position).normalized;
+                    Vector2 direction2D = Maths.Maths.GetDirection(observer.position, target.position);
                     float rotationAngle2D = Mathf.Atan2(direction2D.y, direction2D.x) * Mathf.Rad2Deg;
                     Quaternion targetRotation2D = Quaternion.Euler(0f, 0f, rotationAngle2D);
                     switch (rotationType)
@@ -341,7 +341,7 @@ namespace LanlaVia.Moves
                     }
                     break;
                 case GraphicsMode.ThreeD:
-                    Quaternion targetRotation3D = Quaternion.LookRotation(Maths.Maths.GetDirection(observer.position, target.position).normalized);
+                    Quaternion targetRotation3D = Quaternion.LookRotation(Maths.Maths.GetDirection(observer.position, target.position));
                     switch (rotationType)
                     {
                         case RotationType.RotateTowards:
