@@ -28,11 +28,11 @@ namespace LanlaVia.Saves
                 return (T)serializer.Deserialize(xmlReader);
             }
         }
-        public static void Save<T>(T obj, string path, LanlaVia.Texts.EncryptType encryptType = LanlaVia.Texts.EncryptType.NONE)
+        public static void Save<T>(T obj, string path, EncryptType encryptType = EncryptType.NONE)
         {
             string serialized = SerializeObject(obj);
             var encodeData = LanlaVia.Texts.Texts.GetEncryptKey(encryptType, serialized);
-            if (encryptType != LanlaVia.Texts.EncryptType.NONE)
+            if (encryptType != EncryptType.NONE)
             {
                 ExportEncryptKey(path, encodeData.Item1);
             }
@@ -51,21 +51,21 @@ namespace LanlaVia.Saves
             {
                 string keyContent = File.ReadAllText(keyPath);
                 EncryptKey key = DeserializeObject<EncryptKey>(keyContent);
-                if(key is LanlaVia.Texts.AESEncrypt)
+                if(key is AESEncrypt aesKey)
                 {
-                    res = LanlaVia.Texts.Texts.AESDecryption(data, key as LanlaVia.Texts.AESEncrypt);
+                    res = LanlaVia.Texts.Texts.AESDecryption(data, aesKey);
                 }
-                else if(key is LanlaVia.Texts.DESEncrypt)
+                else if(key is DESEncrypt desKey)
                 {
-                    res = LanlaVia.Texts.Texts.DESDecryption(data, key as LanlaVia.Texts.DESEncrypt);
+                    res = LanlaVia.Texts.Texts.DESDecryption(data, desKey);
                 }
-                else if (key is LanlaVia.Texts.MD5Encrypt)
+                else if (key is MD5Encrypt md5Key)
                 {
-                    res = LanlaVia.Texts.Texts.MD5Decryption(data, key as LanlaVia.Texts.MD5Encrypt);
+                    res = LanlaVia.Texts.Texts.MD5Decryption(data, md5Key);
                 }
-                else if (key is LanlaVia.Texts.XOREncrypt)
+                else if (key is XOREncrypt xorKey)
                 {
-                    res = LanlaVia.Texts.Texts.XOREncryptDecrypt(data, key as LanlaVia.Texts.XOREncrypt);
+                    res = LanlaVia.Texts.Texts.XOREncryptDecrypt(data, xorKey);
                 }
             }
             return DeserializeObject<T>(res);
