@@ -46,9 +46,9 @@ public class ClockControl : MonoBehaviour
         progressBar.fillAmount = 0;
         cinematicActives = new bool[4];
 
-        float minuteRot = ((float)minuteTime * 6);
+        float minuteRot = minuteTime * 6;
         minutesGuest.localEulerAngles = new Vector3(0, 0, minuteRot);
-        float hourRot = ((float)hourTime * 30) + (minuteTime / 2);
+        float hourRot = hourTime * 30 + (minuteTime / 2);
         hoursGuest.localEulerAngles = new Vector3(0, 0, hourRot);
 
         CheckWin();
@@ -67,9 +67,9 @@ public class ClockControl : MonoBehaviour
             RestartGame();
         }
 
-        float rot = ((float)minuteTime * 6);
+        float rot = minuteTime * 6;
         minutesGuest.localEulerAngles = new Vector3(0, 0, rot);
-        float hourRot = ((float)hourTime * 30) + (minuteTime / 2);
+        float hourRot = hourTime * 30 + (minuteTime / 2);
         hoursGuest.localEulerAngles = new Vector3(0, 0, hourRot);
       
         if (!isWin)
