@@ -6,7 +6,7 @@ using UnityEngine.UI;
 
 public class ClockControl : MonoBehaviour
 {
-    private Transform clockHands;
+    private Transform selectedHand;
     private float angleHand;
     private bool isWin;
 
@@ -36,7 +36,7 @@ public class ClockControl : MonoBehaviour
 
     private void RestartGame()
     {
-        clockHands = null;
+        selectedHand = null;
         isWin = false;
         SetTime(Random.Range(1, 13), Random.Range(0, 60));
         nextTrainUGUI.text = $"{nextTrainText} {hourTime.ToString("00")}. {minuteTime.ToString("00")}";
@@ -74,19 +74,19 @@ public class ClockControl : MonoBehaviour
       
         if (!isWin)
         {
-            if (clockHands != null)
+            if (selectedHand != null)
             {
                 if (Input.GetMouseButton(0))
                 {
                     Vector2 clickPos = mainCamera.ScreenToWorldPoint(Input.mousePosition);
-                    angleHand = Maths.AngleToTarget(clockHands, clickPos, GraphicsMode.TwoD) ?? default;
+                    angleHand = Maths.AngleToTarget(selectedHand, clickPos, GraphicsMode.TwoD) ?? default;
 
-                    clockHands.rotation = Quaternion.AngleAxis(angleHand - 90, Vector3.forward);
+                    selectedHand.rotation = Quaternion.AngleAxis(angleHand - 90, Vector3.forward);
                     CheckWin();
                 }
                 else if (Input.GetMouseButtonUp(0))
                 {
-                    clockHands = null;
+                    selectedHand = null;
                 }
             }
 
@@ -118,7 +118,7 @@ public class ClockControl : MonoBehaviour
 
     public void SelectClockHand(Transform hand)
     {
-        clockHands = hand;
+        selectedHand = hand;
     }
 
     public void SetCinematicActive()
