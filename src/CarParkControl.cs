@@ -41,7 +41,7 @@ public class CarParkControl : MonoBehaviour
     private float maxProgress;
     private float currentProgress;
     private float progressPercent;
-    private float carExitPercent;
+    private float carExitCount;
     private float progressPercentExit;
 
     //VARIABLES CINEMATIC
@@ -73,7 +73,7 @@ public class CarParkControl : MonoBehaviour
 
         maxProgress = carParent.childCount;
         currentProgress = 0f;
-        carExitPercent = 0;
+        carExitCount = 0;
         progressPercent = 0;
 
         progressBar.fillAmount = 0f;
@@ -240,7 +240,7 @@ public class CarParkControl : MonoBehaviour
             progressPercent = currentProgress / maxProgress;
             progressPercentExit = currentProgress / maxProgress;
 
-            carExitPercent++;
+            carExitCount++;
 
             SetCinematicActive();
         }
