@@ -84,10 +84,10 @@ public class MazeControl : MonoBehaviour
             bubbleChild.gameObject.SetActive(true);
             bubbles.Add(bubbleChild);
 
-            GameObject spots = Maths.GetNearObject(bubbleChild, cornersParent);
+            GameObject nearCorner = Maths.GetNearObject(bubbleChild, cornersParent);
 
             // Lanzar cada burbuja
-            bubbleChild.GetComponent<BubbleEnemyControl>().SetBubble(ray, spots, speedScale);
+            bubbleChild.GetComponent<BubbleEnemyControl>().SetBubble(ray, nearCorner, speedScale);
         }
 
         for (int i = 0; i < cinematics.Length; i++)
@@ -266,7 +266,7 @@ public class MazeControl : MonoBehaviour
             }
         }
 
-        currentProgress = GetActivePoints();
+        currentProgress = GetCollectedPoints();
         progressPercent = currentProgress / maxProgress;
 
         if (CheckWin())
@@ -303,7 +303,7 @@ public class MazeControl : MonoBehaviour
         manager.ChangeFadePanels(9);
     }
 
-    private int GetActivePoints()
+    private int GetCollectedPoints()
     {
         int count = 0;
         for (int i = 0; i < pointsParent.childCount; i++)
