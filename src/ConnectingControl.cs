@@ -17,7 +17,7 @@ public class ConnectingControl : MonoBehaviour
     private ConnectorSystem outputConnector;
     private ConnectorSystem inputConnector;
     private List<Color> usedColors = new List<Color>();
-    private int parabolicConnectors = 30;
+    private int parabolicPoints = 30;
     [SerializeField] private float parabolicAngle = -0.5f;
     [SerializeField] private int maxConnectors = 5;
     [SerializeField] private float progressVelocity = 2;
@@ -157,8 +157,8 @@ public class ConnectingControl : MonoBehaviour
     private void LineController()
     {
         Vector2 mousePos = mainCamera.ScreenToWorldPoint(Input.mousePosition);
-        Vector2[] points = Moves.Parabolic((Vector2)outputConnector.transform.position, mousePos, parabolicConnectors, parabolicAngle);
-        line.positionCount = parabolicConnectors;
+        Vector2[] points = Moves.Parabolic((Vector2)outputConnector.transform.position, mousePos, parabolicPoints, parabolicAngle);
+        line.positionCount = parabolicPoints;
 
         for (int i = 0; i < points.Length; i++)
         {
