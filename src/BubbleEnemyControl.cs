@@ -23,7 +23,7 @@ public class BubbleEnemyControl : MonoBehaviour
         }
 
         transform.position = initCorner.transform.position;
-        currentCorner = initCorner.GetComponent<CornersMazeSystem>();
+        currentCorner = initCorner;
 
         this.ray = ray;
 
