@@ -364,9 +364,9 @@ namespace LanlaVia.Maths
 
         public static bool IsInRange(float checkValue, float value, float range)
         {
-            var newRange = range / 2;
-            var min = checkValue - newRange;
-            var max = checkValue + newRange;
+            var halfRange = range / 2;
+            var min = checkValue - halfRange;
+            var max = checkValue + halfRange;
 
             return value >= min && value <= max;
         }
