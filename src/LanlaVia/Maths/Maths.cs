@@ -627,6 +627,8 @@ namespace LanlaVia.Maths
         // A function sign (sin, max, clamp...) binds tighter than any operator
         private const int functionPrecedence = 4;
 
+        private static int GetPrecedence(MathSign sign) => precedence.GetValueOrDefault(sign, functionPrecedence);
+
         public static MathSign GetRandomMathSign(int startIndex, int endIndex)
         {
             return (MathSign)UnityEngine.Random.Range(startIndex, endIndex);
@@ -692,9 +694,6 @@ namespace LanlaVia.Maths
         public static string BuildExpressionString(List<Operation> operations)
         {
             StringBuilder expression = new();
-            var precedence = new Dictionary<MathSign, int>(Maths.precedence);
-            foreach (MathSign sign in signTranslate.Keys)
-                precedence.TryAdd(sign, functionPrecedence);
             var groups = new Stack<int>(); // precedence of the operation outside each open "("
 
             for (int i = 0; i < operations.Count; i++)
@@ -707,10 +706,10 @@ namespace LanlaVia.Maths
                         expression.Append("_");
 
                     // Check if the next operation has lower precedence and should be grouped
-                    if (operations.Count > 1 && precedence[operations[i].sign] < precedence[operations[i + 1].sign])
+                    if (operations.Count > 1 && GetPrecedence(operations[i].sign) < GetPrecedence(operations[i + 1].sign))
                     {
                         expression.Append(" " + signTranslate[operations[i].sign] + " (");
-                        groups.Push(precedence[operations[i].sign]);
+                        groups.Push(GetPrecedence(operations[i].sign));
                     }
                     else
                         expression.Append(" " + signTranslate[operations[i].sign] + " ");
@@ -725,10 +724,10 @@ namespace LanlaVia.Maths
                     expression.Append(" " + signTranslate[operations[i].sign] + " ");
 
                     // Check if the next operation has lower precedence and should be grouped
-                    if (i < operations.Count - 1 && precedence[operations[i].sign] < precedence[operations[i + 1].sign])
+                    if (i < operations.Count - 1 && GetPrecedence(operations[i].sign) < GetPrecedence(operations[i + 1].sign))
                     {
                         expression.Append("(");
-                        groups.Push(precedence[operations[i].sign]);
+                        groups.Push(GetPrecedence(operations[i].sign));
                     }
 
                     if (operations[i].operand1.HasValue)
@@ -737,7 +736,7 @@ namespace LanlaVia.Maths
                         expression.Append("_");
 
                     // Close each group that the next operation does not bind tighter than
-                    while (groups.Count > 0 && (i == operations.Count - 1 || precedence[operations[i + 1].sign] <= groups.Peek()))
+                    while (groups.Count > 0 && (i == operations.Count - 1 || GetPrecedence(operations[i + 1].sign) <= groups.Peek()))
                     {
                         expression.Append(")");
                         groups.Pop();
@@ -760,7 +759,7 @@ namespace LanlaVia.Maths
 
             foreach (var operation in operations)
             {
-                while (stack.Count > 0 && precedence.ContainsKey(operation.sign) && precedence[operation.sign] <= precedence.GetValueOrDefault(stack.Peek(), functionPrecedence))
+                while (stack.Count > 0 && precedence.ContainsKey(operation.sign) && precedence[operation.sign] <= GetPrecedence(stack.Peek()))
                 {
                     output.Add(stack.Pop());
                 }
